@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FPSPlayer : MonoBehaviour {
+	// The player died.
+	public static bool PD;
+}
